@@ -1,0 +1,9 @@
+namespace Acme.Spreadsheets
+{
+    /// <summary>
+    /// Declares no members and holds no state.
+    /// </summary>
+    public class TestConnection
+    {
+   }
+}
