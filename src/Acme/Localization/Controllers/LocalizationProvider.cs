@@ -6,15 +6,15 @@ using Zenject;
 namespace Acme.Localization.Controllers
 {
     /// <summary>
-    /// Looks keys up in LocalizationCache and resolves the language at call time.
+    /// Looks keys up in PlainLocalizationData and resolves the language at call time.
     /// </summary>
     public class LocalizationProvider : ILocalizationInternal
     {
-        private readonly LocalizationCache _data;
+        private readonly PlainLocalizationData _data;
         private readonly ILocalizationLanguage _language;
 
         [Inject]
-        public LocalizationProvider(LocalizationCache data, ILocalizationLanguage language)
+        public LocalizationProvider(PlainLocalizationData data, ILocalizationLanguage language)
         {
             _data = data;
             _language = language;

@@ -9,7 +9,7 @@ namespace Acme.Localization.Enums
         /// <summary>
         /// Do not to modify.
         /// </summary>
-        None = 0,
+        Default = 0,
         
         /// <summary>
         /// Tranform to lowwer case.
