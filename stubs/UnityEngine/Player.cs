@@ -191,6 +191,11 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The objects at the top of the hierarchy, in creation order.
+        /// </summary>
+        public static GameObject[] RootObjects() => Roots.ToArray();
+
         internal static void Register(GameObject go)
         {
             _all.Add(go);

@@ -35,7 +35,7 @@ public static class AndroidNativeAudio
     {
         string file = fileId >= 1 && fileId <= _files.Count ? _files[fileId - 1] : "?";
         int stream = ++_lastStream;
-        Console.WriteLine($"[AndroidNativeAudio] play {file} at {Time.time:0.000}s stream {stream}");
+        Console.WriteLine("[AndroidNativeAudio] play " + file + " at " + Time.time.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture) + "s stream " + stream);
         return stream;
     }
 

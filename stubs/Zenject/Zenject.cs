@@ -363,29 +363,25 @@ namespace Zenject
     }
 
     /// <summary>
-    /// The container of the whole app, made once and kept across scenes.
+    /// The container of the whole app, kept across scenes: its Awake runs its installers and makes
+    /// the NonLazy bindings.
     /// </summary>
     public class ProjectContext : MonoBehaviour
     {
-        public List<IInstaller> Installers = new List<IInstaller>();
+        public List<MonoInstaller> Installers = new List<MonoInstaller>();
+        public List<ScriptableObjectInstaller> ScriptableObjectInstallers = new List<ScriptableObjectInstaller>();
 
         public static ProjectContext Instance { get; private set; }
 
         public DiContainer Container { get; private set; }
 
-        /// <summary>
-        /// Makes the project context once: its installers run and its NonLazy bindings are made.
-        /// </summary>
-        public static ProjectContext Create(params IInstaller[] installers)
+        private void Awake()
         {
-            var go = new GameObject("ProjectContext");
-            DontDestroyOnLoad(go);
-            Instance = go.AddComponent<ProjectContext>();
-            Instance.Installers.AddRange(installers);
-            Instance.Container = new DiContainer {DefaultParent = go.transform};
-            Run(Instance.Container, installers);
-            Instance.Container.ResolveRoots();
-            return Instance;
+            Instance = this;
+            DontDestroyOnLoad(gameObject);
+            Container = new DiContainer {DefaultParent = transform};
+            Run(Container, Installers.Cast<IInstaller>().Concat(ScriptableObjectInstallers));
+            Container.ResolveRoots();
         }
 
         internal static void Run(DiContainer container, IEnumerable<IInstaller> installers)
