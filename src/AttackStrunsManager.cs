@@ -98,7 +98,7 @@ public class AttackStrunsManager : MonoBehaviour
         for (int i = 0; i < strings.Length; i++)
         {
             strunlist[strings[i]].Play(i);
-            yield return new WaitForSeconds(_attacks.TimeString / 1000);
+            yield return new WaitForSeconds(_attacks.TimeString / 1000f);
         }
     }
     private void PlayMute()

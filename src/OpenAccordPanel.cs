@@ -21,8 +21,6 @@ public class OpenAccordPanel : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         Press();
-
-        _isOn = true;
     }
 
     /// <summary>

@@ -121,6 +121,9 @@ namespace Tests
                 .Select(l => float.Parse(l.Split(' ')[6].TrimEnd('s'), System.Globalization.CultureInfo.InvariantCulture)).ToArray();
             Assert.Equal(2, times.Length);
             Assert.Equal(1f, times[1] - times[0], 2);
+            var first = output.Split('\n').Where(l => l.Contains("] play ")).Take(2)
+                .Select(l => float.Parse(l.Split(' ')[6].TrimEnd('s'), System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            Assert.Equal(0.05f, first[1] - first[0], 3);
             Assert.True(At(output, "pauseAll") < At(output, "play Android Native Audio/45.ogg"));
         }
 
@@ -144,10 +147,13 @@ namespace Tests
         public void SmallerPartsDoWhatTheirCodeSays()
         {
             var output = Start(Chords + "click Canvas/ChordMode/Right/ListToggle; wait 0.1; show Canvas/ChordMode/Right/ListToggle; "
+                + "click Canvas/ChordMode/Right/ListToggle; show Canvas/ChordMode/Right; "
                 + "call Canvas/Library LibraryManager.SetAccord A; call Canvas/Library LibraryManager.SetType m; show Canvas/Library; "
                 + "call Canvas/SoloMode GameObject.SetActive true; wait 0.1; call Canvas/SoloMode/Right/NoteNames DeleteName.Set false; "
                 + "show Canvas/SoloMode/Right/Neck/0/0; show Canvas; click Canvas/Library/Button");
             Assert.Contains("[3] ListToggle\n  [1] Off", output.Replace("\r", string.Empty));
+            Assert.Contains("  [3] ListToggle\n    [0] On\n", output.Replace("\r", string.Empty));
+            Assert.DoesNotContain("ChordList", output);
             Assert.Contains("[0] Name \"Am\"", output);
             Assert.Contains("[0] Note(Clone)\n[0] Canvas", output.Replace("\r", string.Empty));
             Assert.DoesNotContain("ModsManager", output);
