@@ -19,6 +19,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> _pendingStart = new List<MonoBehaviour>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly List<Object> _destroyQueue = new List<Object>();
+        private static readonly Dictionary<(Type, string), MethodInfo> _messages = new Dictionary<(Type, string), MethodInfo>();
         private static List<Action> _nextFrame = new List<Action>();
         private static int? _sceneToLoad;
         private static int _suspended;
@@ -395,15 +396,19 @@ namespace UnityEngine
         /// </summary>
         internal static void Call(MonoBehaviour behaviour, string message, params object[] args)
         {
-            for (var type = behaviour.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+            var key = (behaviour.GetType(), message);
+            if (!_messages.TryGetValue(key, out var method))
             {
-                var method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
-                    null, args.Select(a => a.GetType()).ToArray(), null);
-                if (method != null)
+                for (var type = behaviour.GetType(); method == null && type != null && type != typeof(MonoBehaviour); type = type.BaseType)
                 {
-                    Invoke(behaviour, method, args.Length == 0 ? null : args);
-                    return;
+                    method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
+                        null, args.Select(a => a.GetType()).ToArray(), null);
                 }
+                _messages[key] = method;
+            }
+            if (method != null)
+            {
+                Invoke(behaviour, method, args.Length == 0 ? null : args);
             }
         }
 

@@ -33,17 +33,20 @@ namespace Zenject
         private object _instance;
         private bool _made;
 
-        internal Binding(DiContainer container, Type concrete, object instance = null)
+        internal Binding(DiContainer container, Type concrete, bool hasInstance, object instance)
         {
             _container = container;
             _concrete = concrete;
-            if (instance != null)
+            if (hasInstance)
             {
                 _single = true;
                 _instance = instance;
                 _factory = () =>
                 {
-                    _container.Inject(instance);
+                    if (instance != null)
+                    {
+                        _container.Inject(instance);
+                    }
                     return instance;
                 };
             }
@@ -131,13 +134,16 @@ namespace Zenject
         /// </summary>
         public Transform DefaultParent { get; set; }
 
-        public Binding Bind<TContract>() => Add(typeof(TContract), new[] {typeof(TContract)}, null);
+        public Binding Bind<TContract>() => Add(new[] {typeof(TContract)}, new Binding(this, typeof(TContract), false, null));
 
-        public Binding BindInstance<TContract>(TContract instance) => Add(typeof(TContract), new[] {typeof(TContract)}, instance);
+        public Binding BindInstance<TContract>(TContract instance)
+        {
+            return Add(new[] {typeof(TContract)}, new Binding(this, typeof(TContract), true, instance));
+        }
 
         public Binding BindInterfacesAndSelfTo<T>()
         {
-            return Add(typeof(T), typeof(T).GetInterfaces().Append(typeof(T)).ToArray(), null);
+            return Add(typeof(T).GetInterfaces().Append(typeof(T)).ToArray(), new Binding(this, typeof(T), false, null));
         }
 
         public void DeclareSignal<TSignal>()
@@ -145,9 +151,8 @@ namespace Zenject
             Resolve<SignalBus>().DeclareSignal(typeof(TSignal));
         }
 
-        private Binding Add(Type concrete, Type[] contracts, object instance)
+        private Binding Add(Type[] contracts, Binding binding)
         {
-            var binding = new Binding(this, concrete, instance);
             foreach (var contract in contracts)
             {
                 if (!_bindings.TryGetValue(contract, out var list))
