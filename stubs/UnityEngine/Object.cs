@@ -43,10 +43,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => base.GetHashCode();
 
-        public override string ToString() => name + " (" + GetType().Name + ")";
-
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T) Cloner.Clone(original, parent);
@@ -168,18 +164,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => _components.Where(c => c is T && !c._destroyed).Cast<T>().ToArray();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            foreach (var go in Player.Tree(this))
-            {
-                if ((includeInactive || go.activeInHierarchy) && go.GetComponent(typeof(T)) != null)
-                {
-                    return go.GetComponent<T>();
-                }
-            }
-            return default;
-        }
-
         /// <summary>
         /// Calls the named method on every component that has it, with the argument if it takes one.
         /// </summary>
@@ -240,10 +224,6 @@ namespace UnityEngine
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
 
         public Component GetComponent(Type type) => _gameObject.GetComponent(type);
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
-
-        public void SendMessage(string methodName, object value = null) => _gameObject.SendMessage(methodName, value);
     }
 
     /// <summary>
@@ -263,7 +243,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => _enabled && gameObject.activeInHierarchy;
     }
 
     /// <summary>
@@ -283,20 +262,10 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.Stop();
-            }
-        }
-
         public void StopAllCoroutines()
         {
             Player.StopCoroutines(this);
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// <summary>
@@ -323,12 +292,6 @@ namespace UnityEngine
         internal readonly List<Transform> _children = new List<Transform>();
 
         public Vector3 position { get; set; }
-
-        public Vector3 localPosition
-        {
-            get => position;
-            set => position = value;
-        }
 
         public Vector3 localScale { get; set; } = Vector3.one;
 
@@ -375,20 +338,6 @@ namespace UnityEngine
         }
 
         public int GetSiblingIndex() => _parent != null ? _parent._children.IndexOf(this) : 0;
-
-        public Transform Find(string path)
-        {
-            Transform current = this;
-            foreach (var part in path.Split('/'))
-            {
-                current = current._children.FirstOrDefault(c => c.name == part);
-                if (current == null)
-                {
-                    return null;
-                }
-            }
-            return current;
-        }
 
         public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();
     }

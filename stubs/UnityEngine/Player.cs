@@ -496,10 +496,6 @@ namespace UnityEngine
                     float until = Time.time + wait.Seconds;
                     _ready = () => Time.time >= until - 0.0001f;
                 }
-                else if (current is Coroutine other)
-                {
-                    _ready = () => other.Finished;
-                }
                 else
                 {
                     _ready = () => Player.FrameCount > frame;

@@ -45,8 +45,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Write(Convert.ToString(message), Environment.StackTrace, LogType.Log);
 
-        public static void LogWarning(object message) => Write(Convert.ToString(message), Environment.StackTrace, LogType.Warning);
-
         public static void LogError(object message) => Write(Convert.ToString(message), Environment.StackTrace, LogType.Error);
 
         public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
@@ -114,10 +112,6 @@ namespace UnityEngine
 
         public static float time => Player.GameTime;
 
-        public static float deltaTime => Player.FrameTime;
-
-        public static int frameCount => Player.FrameCount;
-
         public static float realtimeSinceStartup => (float) _clock.Elapsed.TotalSeconds;
     }
 
@@ -153,14 +147,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) => Set(key, value);
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         /// <summary>
         /// Forgets what was read, so the file is read again (a restart of the app).
         /// </summary>
@@ -172,11 +158,6 @@ namespace UnityEngine
         private static void Set(string key, object value)
         {
             Values[key] = JsonSerializer.SerializeToElement(value);
-            Save();
-        }
-
-        public static void Save()
-        {
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions {Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping}));
         }
     }
@@ -192,8 +173,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width { get; set; } = 1920;
-
-        public static int height { get; set; } = 1080;
     }
 
     /// <summary>
@@ -284,8 +263,6 @@ namespace UnityEngine
             this.start = start;
             this.length = length;
         }
-
-        public int end => start + length;
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -335,8 +312,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [SerializeField] private string _lastTrigger;
-
-        public string LastTrigger => _lastTrigger;
 
         public void SetTrigger(string name)
         {

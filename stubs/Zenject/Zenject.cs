@@ -119,7 +119,6 @@ namespace Zenject
     {
         private readonly Dictionary<Type, List<Binding>> _bindings = new Dictionary<Type, List<Binding>>();
         private readonly List<Binding> _roots = new List<Binding>();
-        private readonly HashSet<object> _injected = new HashSet<object>(ReferenceEqualityComparer.Instance);
 
         public DiContainer(DiContainer parent = null)
         {
@@ -236,7 +235,6 @@ namespace Zenject
         /// </summary>
         public void Inject(object injectable)
         {
-            _injected.Add(injectable);
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             var chain = new List<Type>();
             for (var t = injectable.GetType(); t != null && t != typeof(object); t = t.BaseType)
