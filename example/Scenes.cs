@@ -262,10 +262,10 @@ namespace Example
                 Inspector.Set(soloManager, "_noteCount", 12);
                 Inspector.Set(soloManager, "_leftHand", !right);
                 var note = Prefab<NoteTap>("Note");
-                var name2 = Label(Go("Name", note.transform), null);
-                name2.tag = "NoteName";
-                name2.color = Color.clear;
-                Inspector.Set(note, "_nameNote", name2);
+                var label = Label(Go("Name", note.transform), null);
+                label.tag = "NoteName";
+                label.color = Color.clear;
+                Inspector.Set(note, "_nameNote", label);
                 Inspector.Set(note, "_accordsPack", _accords);
                 Inspector.Set(note, "_animator", note.gameObject.AddComponent<Animator>());
                 soloManager.NoteTap = note;

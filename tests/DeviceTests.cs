@@ -33,13 +33,9 @@ namespace Tests
             return Example.Scenes.BootProjectContext().Container;
         }
 
-        private static void Until(Func<bool> done, float seconds = 30f)
+        private static void Until(Func<bool> done)
         {
-            for (int i = 0; i < seconds * 60 && !done(); i++)
-            {
-                Player.Frame();
-            }
-            Assert.True(done());
+            Assert.True(Player.RunUntil(done, 30f));
         }
 
         [Fact]
@@ -77,10 +73,9 @@ namespace Tests
             var container = Project();
             var manager = container.Resolve<FullScreenManager>();
             var splash = container.Resolve<Splash>();
-            bool loaded = false;
             manager.SetPlacement("test");
             manager.SetPlacement("ignored");
-            manager.Preload(() => loaded = true);
+            manager.Preload(null);
             Until(() => container.Resolve<AdvertiseManager>().Controller.Interstitial().IsReady());
             manager.ShowOrPreload();
             Assert.True(splash.gameObject.activeSelf);

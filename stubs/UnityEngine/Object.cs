@@ -189,7 +189,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return Player.Objects().FirstOrDefault(go => go.activeInHierarchy && (go.name == name || Player.PathOf(go) == name.TrimStart('/')));
+            return Player.Objects().FirstOrDefault(go => go.activeInHierarchy && go.name == name);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

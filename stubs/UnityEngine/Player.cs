@@ -54,7 +54,7 @@ namespace UnityEngine
                 }
             }
             CurrentScene = index;
-            _suspended++;
+            Suspend(true);
             int first = _all.Count;
             try
             {
@@ -62,7 +62,7 @@ namespace UnityEngine
             }
             finally
             {
-                _suspended--;
+                Suspend(false);
             }
             foreach (var go in _all.Skip(first).Where(g => g.transform.parent == null).ToArray())
             {
@@ -218,12 +218,6 @@ namespace UnityEngine
                     yield return g;
                 }
             }
-        }
-
-        public static string PathOf(GameObject go)
-        {
-            var parent = go.transform.parent;
-            return parent == null ? go.name : PathOf(parent.gameObject) + "/" + go.name;
         }
 
         internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive)

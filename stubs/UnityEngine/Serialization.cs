@@ -211,13 +211,6 @@ namespace UnityEngine
     {
         internal static Object Clone(Object original, Transform parent)
         {
-            if (original is ScriptableObject asset)
-            {
-                var copy = (ScriptableObject) Activator.CreateInstance(asset.GetType(), true);
-                Serializer.CopyFields(asset, copy, new Dictionary<Object, Object>());
-                copy.name = asset.name + "(Clone)";
-                return copy;
-            }
             var source = original as GameObject ?? ((Component) original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject root;
