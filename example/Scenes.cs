@@ -184,10 +184,12 @@ namespace Example
             Inspector.Set(views, "_prefabSettings", prefabSettings);
 
             var library = Go("Library", canvas);
-            Inspector.Set(library.AddComponent<LibraryManager>(), "_text", Label(Go("Name", library.transform), null));
-            var libraryButton = Go("Button", library.transform).AddComponent<LibraryButton>();
+            var libraryManager = library.AddComponent<LibraryManager>();
+            Inspector.Set(libraryManager, "_text", Label(Go("Name", library.transform), null));
+            var libraryButton = Prefab<LibraryButton>("Button");
             libraryButton.Name = Label(Go("Name", libraryButton.transform), null);
             libraryButton.Logo = Go("Logo", libraryButton.transform).AddComponent<Image>();
+            Inspector.Set(libraryManager, "_buttonPrefab", libraryButton);
             Go("ModsManager", canvas).AddComponent<ModsManager>();
             Go("Audio", canvas).AddComponent<AudioSource>();
         }

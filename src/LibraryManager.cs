@@ -10,10 +10,26 @@ using Zenject;
 public class LibraryManager : MonoBehaviour
 {
     [SerializeField] private Text _text;
+    [SerializeField] private LibraryButton _buttonPrefab;
 
+    private AccordsPack _accordsPack;
     private string _type;
     private string _accord;
 
+    [Inject]
+    private void Initialize(AccordsPack accordsPack)
+    {
+        _accordsPack = accordsPack;
+    }
+
+    private void Start()
+    {
+        foreach (string note in _accordsPack.AccordNote)
+        {
+            LibraryButton button = Instantiate(_buttonPrefab, transform);
+            button.InitiliazeAccord(note, x => SetAccord(x.Name.text));
+        }
+    }
 
     public void SetType(string type)
     {

@@ -148,24 +148,17 @@ namespace Tests
         {
             var output = Start(Chords + "click Canvas/ChordMode/Right/ListToggle; wait 0.1; show Canvas/ChordMode/Right/ListToggle; "
                 + "click Canvas/ChordMode/Right/ListToggle; show Canvas/ChordMode/Right; "
-                + "call Canvas/Library LibraryManager.SetAccord A; call Canvas/Library LibraryManager.SetType m; show Canvas/Library; "
+                + "click Canvas/Library/3; call Canvas/Library LibraryManager.SetType m; show Canvas/Library/Name; click Canvas/Library/5; show Canvas/Library; "
                 + "call Canvas/SoloMode GameObject.SetActive true; wait 0.1; call Canvas/SoloMode/Right/NoteNames DeleteName.Set false; "
-                + "show Canvas/SoloMode/Right/Neck/0/0; show Canvas; click Canvas/Library/Button");
+                + "show Canvas/SoloMode/Right/Neck/0/0; show Canvas");
             Assert.Contains("[3] ListToggle\n  [1] Off", output.Replace("\r", string.Empty));
             Assert.Contains("  [3] ListToggle\n    [0] On\n", output.Replace("\r", string.Empty));
             Assert.DoesNotContain("ChordList", output);
-            Assert.Contains("[0] Name \"Am\"", output);
+            Assert.Contains("Name \"Dm\"", output);
+            Assert.Contains("[0] Name \"Em\"\n  [1] Button(Clone)", output.Replace("\r", string.Empty));
             Assert.Contains("[0] Note(Clone)\n[0] Canvas", output.Replace("\r", string.Empty));
             Assert.DoesNotContain("ModsManager", output);
-            Assert.Contains("Exception: NullReferenceException", output);
-
-            var button = new GameObject().AddComponent<LibraryButton>();
-            button.Name = button.gameObject.AddComponent<UnityEngine.UI.Text>();
-            LibraryButton clicked = null;
-            button.InitiliazeAccord("Dm", b => clicked = b);
-            button.OnPointerClick(null);
-            Assert.Same(button, clicked);
-            Assert.Equal("Dm", button.Name.text);
+            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
