@@ -55,6 +55,7 @@ public class Loader : MonoBehaviour
     public void StartADS(Action<bool> unlock)
     {
         _unlock = unlock;
+        ads = false;
         
         Show();
         _advertiseManager.Controller.Video().Preload(i =>

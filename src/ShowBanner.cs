@@ -37,7 +37,7 @@ public class ShowBanner : MonoBehaviour
     private void OnShow()
     {
         // The object may have been disabled while waiting for the splash.
-        if (!enabled || _advertiseManager == null) return;
+        if (!isActiveAndEnabled || _advertiseManager == null) return;
         
         _advertiseManager.Controller.Banner().Show(Advertising.Enums.BannerPosition.HorizontalBottomCenter);
     }

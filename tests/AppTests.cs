@@ -45,6 +45,9 @@ namespace Tests
             Assert.True(At(output, "[1] Menu") < At(output, "sdk.ads.Banner.hide()"));
             PlayerPrefs.Reload();
             Assert.Equal("{\"Vibrations\":false,\"Right\":true,\"Attack\":true,\"NameNote\":true}", PlayerPrefs.GetString("Settings"));
+            var hidden = Start("wait 1; call Canvas/Menu GameObject.SetActive false; wait 3");
+            Assert.True(At(hidden, "sdk.ads.Interstitial.showAd()") < At(hidden, "sdk.ads.Banner.hide()"));
+            Assert.DoesNotContain("Banner.show", hidden);
         }
 
         [Fact]
@@ -150,13 +153,14 @@ namespace Tests
                 + "click Canvas/ChordMode/Right/ListToggle; show Canvas/ChordMode/Right; "
                 + "click Canvas/Library/3; call Canvas/Library LibraryManager.SetType m; show Canvas/Library/Name; click Canvas/Library/5; show Canvas/Library; "
                 + "call Canvas/SoloMode GameObject.SetActive true; wait 0.1; call Canvas/SoloMode/Right/NoteNames DeleteName.Set false; "
-                + "show Canvas/SoloMode/Right/Neck/0/0; show Canvas");
+                + "show Canvas/SoloMode/Right/Neck/0/0; show Canvas; call Canvas/SoloMode/Right/NoteNames DeleteName.Set true; show Canvas/SoloMode/Right/Neck/0/0");
             Assert.Contains("[3] ListToggle\n  [1] Off", output.Replace("\r", string.Empty));
             Assert.Contains("  [3] ListToggle\n    [0] On\n", output.Replace("\r", string.Empty));
             Assert.DoesNotContain("ChordList", output);
             Assert.Contains("Name \"Dm\"", output);
             Assert.Contains("[0] Name \"Em\"\n  [1] Button(Clone)", output.Replace("\r", string.Empty));
             Assert.Contains("[0] Note(Clone)\n[0] Canvas", output.Replace("\r", string.Empty));
+            Assert.EndsWith("[0] Note(Clone)\n  [0] Name\n", output.Replace("\r", string.Empty));
             Assert.DoesNotContain("ModsManager", output);
             Assert.DoesNotContain("Exception", output);
         }

@@ -99,7 +99,7 @@ namespace Tests
             controller.showAppwall("More");
             Assert.Contains("[Android] sdk.ads.Banner.show(1, 0)", Output);
             Assert.Contains("[Android] sdk.ads.Banner.hide()", Output);
-            Assert.Contains("[Android] sdk.ads.NativeAd.isPackageExists()", Output);
+            Assert.Contains("[Android] sdk.ads.NativeAd.isPackageExists(com.example)", Output);
             Assert.Contains("[Android] sdk.ads.AdProxy.showAppwall(More)", Output);
         }
 
@@ -158,7 +158,7 @@ namespace Tests
             manager.Controller.SendPushInHour(PushId.First, "Play", "Tune up", hour);
             var line = Output.Split('\n').First(l => l.Contains("startPush(201"));
             long delay = long.Parse(line.Split(", ")[1]);
-            Assert.InRange(delay, 3600, 7200);
+            Assert.InRange(delay, 3600000, 7200000);
             manager.Controller.SendRepeatPush(PushId.Second, "t", "m", 10, 20, 3);
             manager.Controller.SendPush(PushId.Third, "t", "m", 5);
             manager.Controller.CancelPush(PushId.Second);
@@ -191,7 +191,7 @@ namespace Tests
 
             public void Invoke(string method, params object[] value) => Calls.Add(method);
 
-            public T Invoke<T>(string method) => default;
+            public T Invoke<T>(string method, params object[] value) => default;
 
             public T Get<T>(string method) => default;
         }
@@ -220,12 +220,13 @@ namespace Tests
             manual.Preload(results.Add);
             manual.State("READY");
             Assert.True(manual.IsReady());
+            manual.Preload(results.Add);
             manual.Show(results.Add);
             Assert.Equal(AdState.Idle, manual.GetState());
             Assert.Throws<InvalidOperationException>(() => manual.State("LOST"));
             Environment.SetEnvironmentVariable("UNITY_OFFLINE", "1");
             manual.Preload(results.Add);
-            Assert.Equal(new[] {Result.NoAdvertise, Result.GlobalError, Result.Success, Result.NoInternet}, results);
+            Assert.Equal(new[] {Result.NoAdvertise, Result.GlobalError, Result.GlobalError, Result.Success, Result.Success, Result.NoInternet}, results);
             Assert.Equal(new[] {"preloadAd", "showAd"}, bridge.Calls);
             new Probe(bridge, true).Preload(results.Add);
             Assert.Equal(Result.GlobalError, results.Last());

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Acme.Localization;
+using Acme.Localization.Components;
 using Acme.Localization.Controllers;
 using Acme.Localization.Enums;
 using Acme.Localization.Interfaces;
@@ -102,7 +104,22 @@ namespace Tests
             var provider = new LocalizationProvider(Data(), container.Resolve<ILocalizationLanguage>());
             Assert.Equal("Гитара", provider.Get("menu.title"));
             Assert.Equal("Guitar", provider.Get("menu.title", Language.English));
-            Assert.Throws<NullReferenceException>(() => provider.Get("missing"));
+            Assert.Equal(LocalizationManager.NO_TRANSLATE, provider.Get("missing"));
+
+            var text = new GameObject().AddComponent<TextLocalization>();
+            Inspector.Set(text, "_key", "menu");
+            Inspector.Set(text, "_id", "menu.title");
+            container.Inject(text);
+            var heard = new List<string>();
+            text.Listen(heard.Add);
+            var detector = container.Resolve<LanguageDetector>();
+            detector.NextLanguage();
+            Assert.Equal("Guitar", heard.Last());
+            UnityEngine.Object.Destroy(text.gameObject);
+            Player.Frame();
+            int count = heard.Count;
+            detector.NextLanguage();
+            Assert.Equal(count, heard.Count);
         }
 
         [Fact]

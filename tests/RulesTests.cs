@@ -70,7 +70,7 @@ namespace Tests
             Extentons.Advertising.AdvertiseTime.StartTimer();
             var mode = container.Resolve<GameMode>();
             var start = typeof(GameMode).GetField("_startTime", BindingFlags.NonPublic | BindingFlags.Instance);
-            var buckets = new[] {(5, "1-9"), (25, "10-19"), (45, "30-59"), (75, "1 min"), (400, "5-9 min"), (5000, "1-2 hour"), (100000, "overDofiga")};
+            var buckets = new[] {(5, "1-9"), (25, "20-29"), (45, "30-59"), (75, "1 min"), (400, "5-9 min"), (5000, "1-2 hour"), (100000, "overDofiga")};
             mode.ChangeMode(ModeGame.Menu);
             foreach (var (seconds, bucket) in buckets)
             {

@@ -24,22 +24,29 @@ namespace Tests
             return port;
         }
 
-        private static void Run(IEnumerator routine)
+        /// <summary>
+        /// Runs the routines side by side until all have ended.
+        /// </summary>
+        private static void Run(params IEnumerator[] routines)
         {
-            bool done = false;
-            IEnumerator Then()
+            int done = 0;
+            IEnumerator Then(IEnumerator routine)
             {
                 yield return routine;
-                done = true;
+                done++;
             }
-            new GameObject("Sheet").AddComponent<MonoBehaviour>().StartCoroutine(Then());
-            Assert.True(Player.RunUntil(() => done, 10));
+            foreach (var routine in routines)
+            {
+                new GameObject("Sheet").AddComponent<MonoBehaviour>().StartCoroutine(Then(routine));
+            }
+            Assert.True(Player.RunUntil(() => done == routines.Length, 10));
         }
 
-        private static Spreadsheet Sheet(int port, string password)
+        private static Spreadsheet Sheet(int port, string password, float timeout = 5)
         {
             var settings = Example.Scenes.Asset<SpreadsheetSettings>("SpreadsheetSettings");
-            JsonUtility.FromJsonOverwrite("{\"_url\":\"http://127.0.0.1:" + port + "/\",\"_password\":\"" + password + "\"}", settings);
+            JsonUtility.FromJsonOverwrite("{\"_url\":\"http://127.0.0.1:" + port + "/\",\"_password\":\"" + password
+                + "\",\"_timeout\":" + timeout.ToString(System.Globalization.CultureInfo.InvariantCulture) + "}", settings);
             return new Spreadsheet(new SpreadsheetConnection(settings));
         }
 
@@ -58,12 +65,14 @@ namespace Tests
             try
             {
                 var sheet = Sheet(port, "local");
-                Run(sheet.AddSheet(new[] {"name", "fret"}, "chords"));
+                Run(sheet.AddSheet(new[] {"name", "fret"}, "chords"), sheet.AddSheet(new[] {"hand"}, "players"));
+                Run(sheet.AddRow("players", new Dictionary<string, string> {{"hand", "left"}}));
                 Run(sheet.AddRow("chords", new Dictionary<string, string> {{"name", "Am"}, {"fret", "0"}}));
                 Run(sheet.AddRow("chords", new Dictionary<string, string> {{"name", "Bm"}, {"fret", "2"}}));
-                string table = null, mapped = null;
-                Run(sheet.GetTable("chords", json => table = json));
+                string table = null, mapped = null, players = null;
+                Run(sheet.GetTable("chords", json => table = json), sheet.GetTable("players", json => players = json));
                 Run(sheet.GetTableMapped("chords", json => mapped = json));
+                Assert.Equal("[{\"hand\":\"left\"}]", players);
                 Assert.Equal("[{\"name\":\"Am\",\"fret\":\"0\"},{\"name\":\"Bm\",\"fret\":\"2\"}]", table);
                 Assert.Equal("{\"Am\":{\"name\":\"Am\",\"fret\":\"0\"},\"Bm\":{\"name\":\"Bm\",\"fret\":\"2\"}}", mapped);
                 Run(sheet.UpdateRows("chords", "name", "Bm", "fret", "7"));
@@ -80,6 +89,15 @@ namespace Tests
                 Run(Sheet(port, "wrong").GetTable("chords", json => table = json));
                 Run(sheet.GetTable("none", json => table = json));
                 Assert.Null(table);
+                Assert.Contains("HTTP/1.1 403", Output);
+
+                var silent = new TcpListener(IPAddress.Loopback, 0);
+                silent.Start();
+                Run(Sheet(((IPEndPoint) silent.LocalEndpoint).Port, "local", 0.5f).GetTable("chords", json => table = json));
+                silent.Stop();
+                Assert.Null(table);
+                Assert.Contains("Request aborted", Output);
+                Assert.Empty(errors);
             }
             finally
             {

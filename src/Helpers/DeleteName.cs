@@ -11,8 +11,7 @@ namespace Helpers
         public void Delete()
         {
             GameObject[] massiveObj;
-            // FindGameObjectsWithTag returns only active objects, so once hidden, labels are not
-            // found again by a later Set(true).
+            // FindGameObjectsWithTag returns only active objects; Set also finds hidden labels.
             massiveObj = GameObject.FindGameObjectsWithTag("NoteName");
             foreach (GameObject go in massiveObj)
             {
@@ -21,12 +20,12 @@ namespace Helpers
         }
 
         /// <summary>
-        /// Shows or hides every object tagged "NoteName" that is currently active.
+        /// Shows or hides every object tagged "NoteName", hidden ones included.
         /// </summary>
         public void Set(bool on)
         {
             GameObject[] massiveObj;
-            massiveObj = GameObject.FindGameObjectsWithTag("NoteName");
+            massiveObj = System.Array.FindAll(FindObjectsOfType<GameObject>(true), go => go.tag == "NoteName");
             foreach (GameObject go in massiveObj)
             {
                 go.active = on;

@@ -30,7 +30,8 @@ namespace Helpers
         /// </summary>
         private Dictionary<string, RangeInt> _dictionary = new Dictionary<string, RangeInt>() {
             {"1-9",new RangeInt(0,9) },
-            {"10-19",new RangeInt(10,19) },
+            {"10-19",new RangeInt(10,9) },
+            {"20-29",new RangeInt(20,9) },
             {"30-59",new RangeInt(30,29)},
 
 

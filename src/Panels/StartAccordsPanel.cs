@@ -44,7 +44,7 @@ namespace Panels
             string accord = PlayerPrefs.GetString(_accordsSaveKey);
 
             string[] accords;
-            if (accord == string.Empty)
+            if (!PlayerPrefs.HasKey(_accordsSaveKey))
             {
                 // With nothing saved, the default chord list from StartAccords is used.
                 accords = _startAccords._startAccord;

@@ -1,16 +1,19 @@
 // Stand-in for UnityEngine.Networking.UnityWebRequest: posts the form for real through HttpClient.
+using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
     /// <summary>
-    /// One HTTP request; error is set on a failed connection or an HTTP error status.
+    /// One HTTP request; error is set on a failed connection, an HTTP error status or an abort.
     /// </summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient _client = new HttpClient();
+        private readonly CancellationTokenSource _abort = new CancellationTokenSource();
         private readonly string _url;
         private readonly Dictionary<string, string> _form;
         private Task _task;
@@ -42,7 +45,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                var response = await _client.PostAsync(_url, new FormUrlEncodedContent(_form));
+                var response = await _client.PostAsync(_url, new FormUrlEncodedContent(_form), _abort.Token);
                 downloadHandler.text = await response.Content.ReadAsStringAsync();
                 if (!response.IsSuccessStatusCode)
                 {
@@ -53,6 +56,20 @@ namespace UnityEngine.Networking
             {
                 error = e.Message;
             }
+            catch (OperationCanceledException)
+            {
+            }
+        }
+
+        public void Abort()
+        {
+            error = "Request aborted";
+            _abort.Cancel();
+        }
+
+        public void Dispose()
+        {
+            _abort.Dispose();
         }
     }
 

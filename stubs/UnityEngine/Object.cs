@@ -79,6 +79,11 @@ namespace UnityEngine
             return (T) Player.FindObjects(typeof(T), false).FirstOrDefault();
         }
 
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
+        {
+            return Player.FindObjects(typeof(T), includeInactive).Cast<T>().ToArray();
+        }
+
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = Player.FindObjects(type, false).ToArray();
@@ -243,6 +248,7 @@ namespace UnityEngine
             }
         }
 
+        public bool isActiveAndEnabled => _enabled && gameObject.activeInHierarchy;
     }
 
     /// <summary>

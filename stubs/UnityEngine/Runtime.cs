@@ -141,6 +141,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) ? v.GetInt32() : defaultValue;
 
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v.GetString() : defaultValue;
 
         public static void SetInt(string key, int value) => Set(key, value);

@@ -13,7 +13,6 @@ namespace Acme.Spreadsheets
     public class SpreadsheetConnection
     {
         private readonly SpreadsheetSettings _settings;
-        private UnityWebRequest _request;
 
         public SpreadsheetConnection(SpreadsheetSettings settings)
         {
@@ -27,17 +26,19 @@ namespace Acme.Spreadsheets
             form.Add("ssid", _settings.Spreadsheet);
             form.Add("pass", _settings.Password);
             
-            _request = UnityWebRequest.Post(_settings.Url, form);
-            _request.Send();
+            // Each call has its own request, released when the coroutine ends.
+            using var request = UnityWebRequest.Post(_settings.Url, form);
+            request.Send();
                 
             var begin = Time.realtimeSinceStartup;
             
             // Polls once per frame. Real time is used, so a changed timeScale does not stretch the
-            // Timeout.
-            while (!_request.isDone)
+            // Timeout. A request still running then is aborted, which sets its error.
+            while (!request.isDone)
             {
                 if (Time.realtimeSinceStartup - begin >= _settings.Timeout)
                 {
+                    request.Abort();
                     break;
                 }
 
@@ -46,13 +47,14 @@ namespace Acme.Spreadsheets
 
             var elapsedTime = Time.realtimeSinceStartup - begin;
                 
-            // On error the callback is never invoked, so the caller gets no reply.
-            if (!String.IsNullOrEmpty(_request.error))
+            // On error the callback is not invoked; the error is logged.
+            if (!String.IsNullOrEmpty(request.error))
             {
+                Debug.LogError(request.error);
                 yield break;
             }
                 
-            callback.Invoke(_request.downloadHandler.text);
+            callback.Invoke(request.downloadHandler.text);
         }
     }
 }

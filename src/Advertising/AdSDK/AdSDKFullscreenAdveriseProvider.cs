@@ -102,19 +102,30 @@ namespace Advertising.AdSDK
                 return;
             }
 
-            // isNullListener is true only when no earlier preload callback was waiting.
+            // isNullListener is true only when no earlier preload callback was waiting. A waiting
+            // callback is kept, and the new one fails at once.
             var isNullListener = _preloadAction == null;
+            if (!isNullListener) {
+                onPreloadResult?.Invoke(Result.GlobalError);
+
+                return;
+            }
+
             _preloadAction = onPreloadResult;
             _Preload(isNullListener);
         }
 
         /// <summary>
-        /// A repeat request while loading or ready fails the new callback at once, but is silent
-        /// when it is the first waiting listener.
+        /// A repeat request while loading or ready fails the new callback at once. The first
+        /// waiting listener is answered when loading ends, or at once with Success when ready.
         /// </summary>
         private void _Preload(bool isNullListener) {
             if (_currentState == AdState.Loading || _currentState == AdState.Ready) {
-                if (isNullListener) return;
+                if (isNullListener) {
+                    if (_currentState == AdState.Ready) SwitchState(_currentState);
+
+                    return;
+                }
 
                 _preloadAction?.Invoke(Result.GlobalError);
                 _preloadAction = null;

@@ -55,12 +55,9 @@ namespace Advertising.AdSDK
             _bridge.Invoke("clean");
         }
 
-        /// <summary>
-        /// The package argument is not forwarded; the native method is called without arguments.
-        /// </summary>
         public bool IsPackageExists(string package)
         {
-            return _bridge.Invoke<bool>("isPackageExists");
+            return _bridge.Invoke<bool>("isPackageExists", package);
         }
     }
 }

@@ -26,6 +26,7 @@ namespace Extentons.Advertising
             if (_first)
             {
                 _first = false;
+                StartTimer();
                 
                 return true;
             }

@@ -26,9 +26,9 @@ namespace Extentons.Bridge
             _proxy.Call(method, value);
         }
 
-        public T Invoke<T>(string method)
+        public T Invoke<T>(string method, params object[] value)
         {
-            return _proxy.Call<T>(method);
+            return _proxy.Call<T>(method, value);
         }
 
         /// <summary>

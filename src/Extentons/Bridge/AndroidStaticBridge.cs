@@ -24,9 +24,9 @@ namespace Extentons.Bridge
             _class.CallStatic(method, value);
         }
 
-        public T Invoke<T>(string method)
+        public T Invoke<T>(string method, params object[] value)
         {
-            return _class.CallStatic<T>(method);
+            return _class.CallStatic<T>(method, value);
         }
 
         public T Get<T>(string method)

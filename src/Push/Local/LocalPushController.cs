@@ -27,7 +27,7 @@ namespace Push.Local
         }
 
         /// <summary>
-        /// Delay until the next whole hour given, counted in seconds.
+        /// Delay until the next whole hour given, counted in seconds and sent in milliseconds.
         /// </summary>
         public void SendPushInHour(PushId id, string title, string message, int hour)
         {
@@ -37,7 +37,7 @@ namespace Push.Local
             // plus 86400, which is 81000.
             if (countSeconds < 0) countSeconds += 86400;
 
-            _provider.SendPush(id, title, message, countSeconds, 0, 1);
+            _provider.SendPush(id, title, message, countSeconds * 1000, 0, 1);
         }
 
         public void CancelPush(PushId id)

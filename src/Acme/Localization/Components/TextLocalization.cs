@@ -19,6 +19,7 @@ namespace Acme.Localization.Components
 
         private Action<string> _listener;
         private ILocalizationInternal _localization;
+        private SignalBus _signalBus;
         private bool _initialized;
 
         [Inject]
@@ -30,10 +31,16 @@ namespace Acme.Localization.Components
                 return;
             }
             _localization = localization;
+            _signalBus = signalBus;
 
             _initialized = true;
 
             signalBus.Subscribe<LocalizationSignal.OnLanguageChanged>(OnLanguageChanged);
+        }
+
+        private void OnDestroy()
+        {
+            _signalBus?.Unsubscribe<LocalizationSignal.OnLanguageChanged>(OnLanguageChanged);
         }
 
         private void OnLanguageChanged()

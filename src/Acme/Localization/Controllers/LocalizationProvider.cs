@@ -22,18 +22,20 @@ namespace Acme.Localization.Controllers
 
         public string Get(string key)
         {
-            return GetKey(key).Get(_language.CurrentLanguage);
+            var storage = GetKey(key);
+            return storage == null ? LocalizationManager.NO_TRANSLATE : storage.Get(_language.CurrentLanguage);
         }
 
         public string Get(string key, Language language)
         {
-            return GetKey(key).Get(language);
+            var storage = GetKey(key);
+            return storage == null ? LocalizationManager.NO_TRANSLATE : storage.Get(language);
         }
 
         private Key GetKey(string key)
         {
             var storage = _data.Find(key);
-            // A missing key is only logged; null is still returned to the caller.
+            // A missing key is logged and gives null, for which Get answers NO_TRANSLATE.
             if (storage == null)
             {
                 Debug.LogErrorFormat("[{0}] Key {1} not found!\n", GetType(), key);
