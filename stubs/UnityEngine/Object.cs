@@ -81,7 +81,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
-            return Player.FindObjects(typeof(T), includeInactive).Cast<T>().ToArray();
+            return Player.FindAll<T>(includeInactive).ToArray();
         }
 
         public static Object[] FindObjectsOfType(Type type)
