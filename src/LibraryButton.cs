@@ -11,23 +11,23 @@ public class LibraryButton : MonoBehaviour,IPointerClickHandler
     [SerializeField] public Image Logo;
 
 
-    private System.Action<LibraryButton> _button;
+    private System.Action<LibraryButton> _onClick;
     
     private bool _clamping;
 
     public void InitiliazeAccord(string accord, System.Action<LibraryButton> action)
     {
         Name.text = accord;
-        _button = action;
+        _onClick = action;
     }
 
     /// <summary>
-    /// InitiliazeAccord must run before the first click, otherwise _button is null and Invoke
+    /// InitiliazeAccord must run before the first click, otherwise _onClick is null and Invoke
     /// throws.
     /// </summary>
     public void OnPointerClick(PointerEventData eventData)
     {
-        _button.Invoke(this);
+        _onClick.Invoke(this);
     }
 
     private bool Clamping

@@ -89,19 +89,19 @@ public class Loader : MonoBehaviour
         }
     }
 
-    private void Result(Advertising.Enums.Result obj)
+    private void Result(Advertising.Enums.Result result)
     {
-        if (obj == Advertising.Enums.Result.Success)
+        if (result == Advertising.Enums.Result.Success)
         {
             //unlock this mod and update
-            Debug.Log("VIDEOADS SHOW: " + obj);
+            Debug.Log("VIDEOADS SHOW: " + result);
             ads = true;
             Hide();
         }
         
         // Called for every result: true only for Success, false otherwise.
-        _unlock.Invoke(obj == Advertising.Enums.Result.Success);
+        _unlock.Invoke(result == Advertising.Enums.Result.Success);
         
-        Debug.Log("VIDEADS: " + obj);
+        Debug.Log("VIDEADS: " + result);
     }
 }

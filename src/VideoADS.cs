@@ -41,14 +41,14 @@ public class VideoADS : MonoBehaviour
         transform.localScale = new Vector3(1F, 1F, 1F);
     }
 
-    public void Result(Result obj)
+    public void Result(Result result)
     {
         // Only Success is recorded. Other results are ignored.
-        if (obj == Advertising.Enums.Result.Success)
+        if (result == Advertising.Enums.Result.Success)
         {
             _adsLoad = true;
            
-            Debug.Log("VIDEOADS PRELOAD: " + obj);
+            Debug.Log("VIDEOADS PRELOAD: " + result);
         }
     }
 

@@ -89,24 +89,24 @@ namespace Helpers
 
         private void SendEvent(int second)
         {
-            var something = new Dictionary<string, object>();
+            var parameters = new Dictionary<string, object>();
             string range = FindRange(second);
 
             // The mode name is the parameter and the bucket label is its value.
-            something.Add(_modeGame.ToString(), range);
+            parameters.Add(_modeGame.ToString(), range);
 
-            _analyticsController.SendEvent("lifetime", something);
-            something.Clear();
+            _analyticsController.SendEvent("lifetime", parameters);
+            parameters.Clear();
         }
         private string FindRange(int second)
         {
-            foreach (var _pair in _dictionary)
+            foreach (var pair in _dictionary)
             {
-                var range = _pair.Value;
+                var range = pair.Value;
                 int min = range.start;
                 int max = range.start + range.length;
                 if (second >= min && second <= max)
-                    return _pair.Key;
+                    return pair.Key;
             }
             // Returned when no bucket matches the duration.
             return "overDofiga";

@@ -32,10 +32,10 @@ namespace Helpers
             string samplePath = sample.Path;
             // Resources.Load takes a path without an extension, so everything from the first dot
             // is dropped; for example, "12.ogg" becomes "12".
-            string sampleWomen = samplePath.Split('.')[0];
+            string sampleName = samplePath.Split('.')[0];
             string folder = _samplesFoulder.FolderPath;
             string instrumentName = instrument.Name.ToString();
-            string path = string.Format("{0}/{1}/{2}", folder, instrumentName, sampleWomen);
+            string path = string.Format("{0}/{1}/{2}", folder, instrumentName, sampleName);
 
             // Resources.Load returns null when no AudioClip exists at that path.
             var audioClip = Resources.Load<AudioClip>(path);

@@ -24,13 +24,13 @@ namespace Helpers
                 paths.Add(i, id);
             }
         }
-        public static void Callback(int obj)
+        public static void Callback(int id)
         {
             // The slider callback runs once for every loaded file.
             _slider.Invoke();
-            Debug.Log("AAAA"+obj);
+            Debug.Log("AAAA"+id);
             // _load runs only when the callback receives 44.
-            if (obj == 44)
+            if (id == 44)
             {
                 _load.Invoke();
             }

@@ -51,35 +51,35 @@ namespace Managers
             {
                 if (_accordstrunaManager != null)
                 {
-                    var sturnAccord = Instantiate(_accordstrunaManager, Vector3.zero, Quaternion.identity, transform);
-                    Image image =  sturnAccord.GetComponent<Image>();
+                    var strunAccord = Instantiate(_accordstrunaManager, Vector3.zero, Quaternion.identity, transform);
+                    Image image =  strunAccord.GetComponent<Image>();
                     // _sprites needs at least as many entries as the tune has notes, or this index
                     // throws.
                     image.sprite = _sprites[i];
                     int startNote = tune.Notes[i];
                     // The string gets the tune note as its open pitch and GetSample to fetch audio
                     // clips by sample index.
-                    sturnAccord.Initiliaze(fretsCount,startNote,GetSample);
-                    _strunList[i] = sturnAccord;
+                    strunAccord.Initiliaze(fretsCount,startNote,GetSample);
+                    _strunList[i] = strunAccord;
                     if (_diContainer != null)
                     {
                         // Injection happens after Initiliaze, so anything Initiliaze does cannot
                         // rely on injected fields yet.
-                        _diContainer.Inject(sturnAccord);
+                        _diContainer.Inject(strunAccord);
                     }
-                          _strunList[i] = sturnAccord;
+                          _strunList[i] = strunAccord;
                 }
 
                 if (_soloStrunaManager != null)
                 {
-                    var sturnSolo =   Instantiate(_soloStrunaManager,Vector3.zero,Quaternion.identity,transform);
-                    Image image =  sturnSolo.GetComponent<Image>();
+                    var strunSolo =   Instantiate(_soloStrunaManager,Vector3.zero,Quaternion.identity,transform);
+                    Image image =  strunSolo.GetComponent<Image>();
                     image.sprite = _sprites[i];
                     int startNote = tune.Notes[i];
-                    sturnSolo.Initiliaze(fretsCount,startNote,GetSample);
+                    strunSolo.Initiliaze(fretsCount,startNote,GetSample);
                     if (_diContainer != null)
                     {
-                        _diContainer.Inject(sturnSolo);
+                        _diContainer.Inject(strunSolo);
                     }
 
        

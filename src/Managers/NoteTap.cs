@@ -32,8 +32,8 @@ namespace Managers
         {
             // Runs in Start, after Listen has replaced _index with the note assigned by the
             // string, so the label matches that note.
-            string nameNete = _accordsPack.GetNameNote(_index);
-            _nameNote.text = nameNete;
+            string nameNote = _accordsPack.GetNameNote(_index);
+            _nameNote.text = nameNote;
 
         }
 

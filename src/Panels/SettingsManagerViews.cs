@@ -29,7 +29,7 @@ namespace Panels
         {
             _choseHand.Initialization(ChoseHand);
             _attackSetting.Initialization(AttackMode);
-            _vibration.Initialization(VibtationMode);
+            _vibration.Initialization(VibrationMode);
             _nameNote.Initialization(NamingNote);
             // The language button is always hidden; ChangeLanguage has no caller here.
             _languageButton.gameObject.SetActive(false);
@@ -70,7 +70,7 @@ namespace Panels
             SettingManager.Attack  = clamping;
         }
         
-        private void VibtationMode(SettingView view)
+        private void VibrationMode(SettingView view)
         {
             bool clamping = view.Clamping;
             SettingManager.Vibration = clamping;

@@ -39,16 +39,16 @@ namespace Extentons.Advertising
             int resultSeconds = Convert.ToInt32(timeSpan.TotalSeconds) + _time * 60;
 
             int result = resultMinutes - ADV_TIMER;
-            bool average = result >= 0;
+            bool isAdsTime = result >= 0;
 
             // Restarts the timer and keeps the overshoot as the next carry.
-            if (average)
+            if (isAdsTime)
             {
                 StartTimer();
                 _time = result;
             }
 
-            return average;
+            return isAdsTime;
         }
 
         public static void StartTimer()

@@ -32,11 +32,11 @@ namespace Extentons.Bridge
         }
 
         /// <summary>
-        /// Reads a Java field; despite the parameter name, this is a field and not a method.
+        /// Reads a Java field.
         /// </summary>
-        public T Get<T>(string method)
+        public T Get<T>(string field)
         {
-            return _proxy.Get<T>(method);
+            return _proxy.Get<T>(field);
         }
     }
 }

@@ -29,9 +29,9 @@ namespace Extentons.Bridge
             return _class.CallStatic<T>(method, value);
         }
 
-        public T Get<T>(string method)
+        public T Get<T>(string field)
         {
-            return _class.GetStatic<T>(method);
+            return _class.GetStatic<T>(field);
         }
     }
 }

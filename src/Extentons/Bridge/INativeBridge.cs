@@ -8,6 +8,6 @@ namespace Extentons.Bridge
         void Invoke(string method);
         void Invoke(string method, params object[] value);
         T Invoke<T>(string method, params object[] value);
-        T Get<T>(string method);
+        T Get<T>(string field);
     }
 }
