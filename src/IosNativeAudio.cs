@@ -32,8 +32,7 @@ public class IosNativeAudio
 
 	public static int Test(int a)
 	{
-		int d=_Test(a);
-		return d;
+		return _Test(a);
 	}
 	
 }

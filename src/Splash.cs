@@ -39,9 +39,7 @@ public class Splash : MonoBehaviour
     /// </summary>
     public bool ListenOnHide(Action onHide)
     {
-        bool isActive = this.gameObject.activeInHierarchy;
-        
-        if (isActive != true)
+        if (!gameObject.activeInHierarchy)
             return false;
             
         _onHide = onHide;

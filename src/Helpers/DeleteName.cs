@@ -5,9 +5,6 @@ namespace Helpers
     public class DeleteName : MonoBehaviour
     {
 
-        public DeleteName()
-        {        }
-
         public void Delete()
         {
             GameObject[] massiveObj;

@@ -67,7 +67,6 @@ namespace Managers
                         // rely on injected fields yet.
                         _diContainer.Inject(strunAccord);
                     }
-                          _strunList[i] = strunAccord;
                 }
 
                 if (_soloStrunaManager != null)

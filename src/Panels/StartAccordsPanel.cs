@@ -71,13 +71,12 @@ namespace Panels
 
         private void InitializeAccord(string[] accords)
         {
-            int length = accords.Length;
             foreach (string accorde in accords)
             {
                 // Empty names, such as the one after the trailing '.', are skipped.
                 if (!accorde.IsEmpty())
                 {
-                    var accordData = AddAccord(accorde);
+                    AddAccord(accorde);
                 }
                 
             }

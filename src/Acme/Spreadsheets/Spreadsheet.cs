@@ -91,12 +91,11 @@ namespace Acme.Spreadsheets
         /// </summary>
         public IEnumerator AddRow(string typeName, Dictionary<string, string> fields)
         {
-            var form = fields;
-            form.Add("type", typeName);
-            form.Add("action", "createObject");
-            form.Add("isJson", "false");
+            fields.Add("type", typeName);
+            fields.Add("action", "createObject");
+            fields.Add("isJson", "false");
 
-            yield return _connection.Create(form,  Log);
+            yield return _connection.Create(fields,  Log);
         }
 
         /// <summary>

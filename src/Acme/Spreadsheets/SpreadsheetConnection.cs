@@ -45,8 +45,6 @@ namespace Acme.Spreadsheets
                 yield return null;
             }
 
-            var elapsedTime = Time.realtimeSinceStartup - begin;
-                
             // On error the callback is not invoked; the error is logged.
             if (!String.IsNullOrEmpty(request.error))
             {

@@ -40,11 +40,9 @@ namespace Analytics.Providers
         {
             string[] items = dictionary.Select(kvp =>
             {
-                if (kvp.Value is Dictionary<string, object>)
+                if (kvp.Value is Dictionary<string, object> val)
                 {
-                    var val = kvp.Value as Dictionary<string, object>;
-                    string valString = val != null ? FromDictionaryToJson(val) : kvp.Value.ToString();
-                    return string.Format("\"{0}\":{1}", kvp.Key, valString);
+                    return string.Format("\"{0}\":{1}", kvp.Key, FromDictionaryToJson(val));
                 }
                 // Keys and values are inserted without escaping, and a null value throws on
                 // ToString.

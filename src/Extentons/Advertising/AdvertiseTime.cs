@@ -36,7 +36,6 @@ namespace Extentons.Advertising
             // Carried-over minutes are added; for example 14 minutes elapsed plus 2 carried gives
             // 16, which leaves 1 after the 15-minute gap.
             int resultMinutes = Convert.ToInt32(timeSpan.TotalMinutes) + _time;
-            int resultSeconds = Convert.ToInt32(timeSpan.TotalSeconds) + _time * 60;
 
             int result = resultMinutes - ADV_TIMER;
             bool isAdsTime = result >= 0;

@@ -1,4 +1,3 @@
-using Push.Local;
 using UnityEngine;
 
 namespace Push.Local
