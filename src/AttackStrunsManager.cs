@@ -60,8 +60,8 @@ public class AttackStrunsManager : MonoBehaviour
             yield break;
         }
 
-        int temp = _attacks.DefaultTemp;
-        float bpm = temp / 240.0f;
+        int tempo = _attacks.DefaultTemp;
+        float bpm = tempo / 240.0f;
 
         List<ActionData> actions = _attacks.Perebors[_index].Actions;
         // The pattern repeats 100 times, then playback ends.

@@ -112,15 +112,15 @@ namespace Tests
         {
             var manager = Scene().Resolve<AccordOpenManager>();
             manager.Load();
-            Assert.False(manager.Get("Am"));
-            Assert.True(manager.Get("Cm"));
-            Assert.Throws<NullReferenceException>(() => manager.Get("H"));
+            Assert.False(manager.IsLocked("Am"));
+            Assert.True(manager.IsLocked("Cm"));
+            Assert.Throws<NullReferenceException>(() => manager.IsLocked("H"));
             Assert.Equal(string.Empty, PlayerPrefs.GetString("openaccord"));
             manager.Change("Cm");
             var again = Scene().Resolve<AccordOpenManager>();
             again.Load();
-            Assert.False(again.Get("Cm"));
-            Assert.True(again.Get("Dm"));
+            Assert.False(again.IsLocked("Cm"));
+            Assert.True(again.IsLocked("Dm"));
         }
 
         [Fact]

@@ -7,10 +7,10 @@ namespace Helpers
 
         public void Delete()
         {
-            GameObject[] massiveObj;
+            GameObject[] noteNames;
             // FindGameObjectsWithTag returns only active objects; Set also finds hidden labels.
-            massiveObj = GameObject.FindGameObjectsWithTag("NoteName");
-            foreach (GameObject go in massiveObj)
+            noteNames = GameObject.FindGameObjectsWithTag("NoteName");
+            foreach (GameObject go in noteNames)
             {
                 go.active = false;
             }
@@ -21,9 +21,9 @@ namespace Helpers
         /// </summary>
         public void Set(bool on)
         {
-            GameObject[] massiveObj;
-            massiveObj = System.Array.FindAll(FindObjectsOfType<GameObject>(true), go => go.tag == "NoteName");
-            foreach (GameObject go in massiveObj)
+            GameObject[] noteNames;
+            noteNames = System.Array.FindAll(FindObjectsOfType<GameObject>(true), go => go.tag == "NoteName");
+            foreach (GameObject go in noteNames)
             {
                 go.active = on;
             }

@@ -30,7 +30,7 @@ namespace Managers
         /// <summary>
         /// Returns true while the chord is still closed. An unknown name throws.
         /// </summary>
-        public bool Get(string name)
+        public bool IsLocked(string name)
         {
             var search = _accordsOpenData._OpenAccordses.Find(i => i.Name == name);
             if (!search.Open)

@@ -30,14 +30,14 @@ namespace Panels
             List<AccordData> accords = _accordPack.GetSorted();
             // The quick bar must already be loaded here; StartAccordsPanel loads it in Awake,
             // which runs before this Start.
-            List<AccordView> accordslocked = _startAccord.GetAccordViews();
+            List<AccordView> chosenAccords = _startAccord.GetAccordViews();
             foreach (AccordData accorde in accords)
             {
                 AccordView accordView = Instantiate(_accordPrefab, transform);
                 string nameAccord = accorde.Name;
                 accordView.InitiliazeStartAccord(nameAccord,Press);
                 // Chords already on the quick bar start in the on state.
-                bool clamping = accordslocked.Exists(x => x.Name == nameAccord);
+                bool clamping = chosenAccords.Exists(x => x.Name == nameAccord);
                 accordView.SetAccord(clamping);
                 _diContainer.Inject(accordView);
 

@@ -58,8 +58,7 @@ namespace Panels
         public void LoadView()
         {
             _text.text = Name;
-            // The lock icon shows when Get returns true, meaning Get marks a locked chord here.
-            _lockImage.gameObject.SetActive(_accordOpenManager.Get(Name));
+            _lockImage.gameObject.SetActive(_accordOpenManager.IsLocked(Name));
             _accordOpenManager.Save();
         }
 
@@ -87,7 +86,7 @@ namespace Panels
             LoadView();
        
             // Only unlocked chords reach the press handler; locked ones go to the ad.
-            if (!_accordOpenManager.Get(Name))
+            if (!_accordOpenManager.IsLocked(Name))
             {
                 _press.Invoke(this);
             }
