@@ -7,8 +7,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 1 to 11, run from the start (example/) as a user would, reading what it printed and
-    /// showed.
+    /// The app's screens, run from the start (example/) as a user would, reading what it printed
+    /// and showed.
     /// </summary>
     public class AppTests : World
     {

@@ -19,8 +19,9 @@ using Zenject;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 13 to 16 through the project's own classes and the device stand-ins, in one world:
-    /// the project context that the start builds (its ad listener is one per process).
+    /// Analytics, ads, crash reports and pushes through the project's own classes and the device
+    /// stand-ins, in one world: the project context that the start builds (its ad listener is one
+    /// per process).
     /// </summary>
     public class DeviceTests : World
     {

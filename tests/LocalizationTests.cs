@@ -14,7 +14,7 @@ using Zenject;
 namespace Tests
 {
     /// <summary>
-    /// Job 12: the localization data classes and the providers.
+    /// The localization data classes and the providers.
     /// </summary>
     public class LocalizationTests : World
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Job 17: every Spreadsheet call, run as a coroutine, against the spreadsheet service.
+    /// Every Spreadsheet call, run as a coroutine, against the spreadsheet service.
     /// </summary>
     public class SpreadsheetTests : World
     {
