@@ -194,7 +194,7 @@ namespace Tests
 
             public T Invoke<T>(string method, params object[] value) => default;
 
-            public T Get<T>(string method) => default;
+            public T Get<T>(string field) => default;
         }
 
         private class Probe : AdSDKFullscreenAdveriseProvider

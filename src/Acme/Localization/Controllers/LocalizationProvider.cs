@@ -22,8 +22,7 @@ namespace Acme.Localization.Controllers
 
         public string Get(string key)
         {
-            var storage = GetKey(key);
-            return storage == null ? LocalizationManager.NO_TRANSLATE : storage.Get(_language.CurrentLanguage);
+            return Get(key, _language.CurrentLanguage);
         }
 
         public string Get(string key, Language language)
